@@ -1,0 +1,7 @@
+namespace SoltaRa.Class
+{
+    class UserTask
+    {
+        public int taskID;   //任务ID
+    }
+}
