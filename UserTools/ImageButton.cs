@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace UserTools
+{
+    /// <summary>
+    /// 图片按钮
+    /// </summary>
+    public class ImageButton : Button
+    {
+    }
+}
