@@ -120,7 +120,7 @@ namespace SoltaRa.Class
 
                 document.Dispose();
                 destDoc.Dispose();
-                lice.Dispose();
+                lice?.Dispose();
             }
             catch (Exception e)
             {
