@@ -99,7 +99,7 @@ namespace SoltaRa.Class
                 {
                     Document doc = new Document(fullPath);
                     StringBuilder sb = new StringBuilder();
-                    for (int i = 1; i <= doc.Pages.Count; i++)
+                    for (int i = start; i <= end; i++)
                     {
                         TextAbsorber absorber = new TextAbsorber();
                         absorber.TextSearchOptions.LimitToPageBounds = true;

@@ -67,6 +67,12 @@ namespace SoltaRa.Tests
             Assert.Contains("Page 3", text);
             Assert.DoesNotContain("Page 1", text);
             Assert.DoesNotContain("Page 4", text);
+
+            Assert.Equal("finish", Convert(4, "book.pdf", "txt", 2, 5));
+            text = File.ReadAllText(outDir + "\\" + "book.txt");
+            Assert.Contains("Page 4", text);
+            Assert.DoesNotContain("Page 1", text);
+            Assert.DoesNotContain("Page 5", text);
         }
 
         [Fact]
