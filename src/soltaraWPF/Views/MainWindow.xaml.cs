@@ -145,6 +145,7 @@ namespace SoltaRa
                 case 200:
                 case 403:
                 case 201:
+                    try
                     {
                         var jsonRet = Newtonsoft.Json.JsonConvert.DeserializeObject(responseBody);
                         var jsonObj = (Newtonsoft.Json.Linq.JObject)jsonRet;
@@ -179,6 +180,10 @@ namespace SoltaRa
                                 }
                             }
                         }
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("upgrade check err: " + e.Message);
                     }
                     break;
             }
