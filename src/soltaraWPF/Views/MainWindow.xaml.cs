@@ -616,6 +616,10 @@ namespace SoltaRa
         private void Button_Drop(object sender, System.Windows.DragEventArgs e)
         {
             string[] files = (string[])e.Data.GetData(System.Windows.DataFormats.FileDrop);
+            if (files == null)   //拖入的不是文件
+            {
+                return;
+            }
             int cnt = 0;
             foreach (string file in files)
             {
