@@ -331,9 +331,12 @@ namespace SoltaRa
                 var convertStatus = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatus");
                 var convertStatusSuccess = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusSuccess");
                 var convertStatusFailed = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusFailed");
-                convertStatusSuccess.Visibility = Visibility.Hidden;
-                convertStatusFailed.Visibility = Visibility.Hidden;
-                convertStatus.Visibility = Visibility.Visible;
+                if (item != null)   //行在视野外时没有生成容器
+                {
+                    convertStatusSuccess.Visibility = Visibility.Hidden;
+                    convertStatusFailed.Visibility = Visibility.Hidden;
+                    convertStatus.Visibility = Visibility.Visible;
+                }
             }
         }
 
@@ -358,9 +361,12 @@ namespace SoltaRa
                 var convertStatus = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatus");
                 var convertStatusSuccess = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusSuccess");
                 var convertStatusFailed = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusFailed");
-                convertStatus.Visibility = Visibility.Hidden;
-                convertStatusFailed.Visibility = Visibility.Hidden;
-                convertStatusSuccess.Visibility = Visibility.Visible;
+                if (item != null)   //行在视野外时没有生成容器
+                {
+                    convertStatus.Visibility = Visibility.Hidden;
+                    convertStatusFailed.Visibility = Visibility.Hidden;
+                    convertStatusSuccess.Visibility = Visibility.Visible;
+                }
                 
                 for (int i = 0; i < busyList.Count; ++i)
                 {
@@ -401,9 +407,12 @@ namespace SoltaRa
                 var convertStatus = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatus");
                 var convertStatusSuccess = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusSuccess");
                 var convertStatusFailed = FindChildByName<System.Windows.Controls.Image>(item, "ConvertStatusFailed");
-                convertStatus.Visibility = Visibility.Hidden;
-                convertStatusSuccess.Visibility = Visibility.Hidden;
-                convertStatusFailed.Visibility = Visibility.Visible;
+                if (item != null)   //行在视野外时没有生成容器
+                {
+                    convertStatus.Visibility = Visibility.Hidden;
+                    convertStatusSuccess.Visibility = Visibility.Hidden;
+                    convertStatusFailed.Visibility = Visibility.Visible;
+                }
                 for (int i = 0; i < busyList.Count; ++i)
                 {
                     if (taskID == busyList[i].taskID)
