@@ -222,24 +222,26 @@ namespace SoltaRa
                     continue;
                 }
 
-                UserTask task = taskList.First();
-                
-                for(int i=0; i< taskList.Count; i++)
+                lock (taskList)   //taskList、busyList 与界面线程共用
                 {
-                    if(task.taskID == taskList[i].taskID)
+                    UserTask task = taskList.First();
+                    this.busyList.Add(task);
+                
+                    for(int i=0; i< taskList.Count; i++)
                     {
-                        taskList.RemoveAt(i);
-                        Console.WriteLine("taskList size: " + this.taskList.Count);
-                        break;
+                        if(task.taskID == taskList[i].taskID)
+                        {
+                            taskList.RemoveAt(i);
+                            Console.WriteLine("taskList size: " + this.taskList.Count);
+                            break;
+                        }
                     }
+
+                    var file =  fileList[task.taskID];
+                    //开始转换
+                    var outPath = ConfigTools.GetInstance().GetValue("Config.outputDir");
+                    var convertFile = new PdfConvertFile(this, file, outPath, docFormat);
                 }
-
-                var file =  fileList[task.taskID];
-                //开始转换
-                var outPath = ConfigTools.GetInstance().GetValue("Config.outputDir");
-                var convertFile = new PdfConvertFile(this, file, outPath, docFormat);
-
-                this.busyList.Add(task);
             }
         }
 
@@ -368,12 +370,15 @@ namespace SoltaRa
                     convertStatusSuccess.Visibility = Visibility.Visible;
                 }
                 
-                for (int i = 0; i < busyList.Count; ++i)
+                lock (taskList)
                 {
-                    if(taskID == busyList[i].taskID)
+                    for (int i = 0; i < busyList.Count; ++i)
                     {
-                        busyList.RemoveAt(i);
-                        break;
+                        if(taskID == busyList[i].taskID)
+                        {
+                            busyList.RemoveAt(i);
+                            break;
+                        }
                     }
                 }
                 Console.WriteLine("busyList size: " + busyList.Count);
@@ -413,12 +418,15 @@ namespace SoltaRa
                     convertStatusSuccess.Visibility = Visibility.Hidden;
                     convertStatusFailed.Visibility = Visibility.Visible;
                 }
-                for (int i = 0; i < busyList.Count; ++i)
+                lock (taskList)
                 {
-                    if (taskID == busyList[i].taskID)
+                    for (int i = 0; i < busyList.Count; ++i)
                     {
-                        busyList.RemoveAt(i);
-                        break;
+                        if (taskID == busyList[i].taskID)
+                        {
+                            busyList.RemoveAt(i);
+                            break;
+                        }
                     }
                 }
                 Console.WriteLine("busyList size: " + busyList.Count);
@@ -597,25 +605,28 @@ namespace SoltaRa
             {
                 
                 this.ConvertBtn.IsEnabled = false;
-                for (int j = 0; j < this.listView.Items.Count; ++j)
+                lock (taskList)
                 {
-                    UserFileInfo d = (UserFileInfo)this.listView.Items[j];
-
-                    bool ret = false;
-                    UserTask task = new UserTask();
-                    task.taskID = d.seq;
-
-                    for (int i = 0; i < this.taskList.Count; ++i)
+                    for (int j = 0; j < this.listView.Items.Count; ++j)
                     {
-                        if (this.taskList[i].taskID == task.taskID)
+                        UserFileInfo d = (UserFileInfo)this.listView.Items[j];
+
+                        bool ret = false;
+                        UserTask task = new UserTask();
+                        task.taskID = d.seq;
+
+                        for (int i = 0; i < this.taskList.Count; ++i)
                         {
-                            ret = true;
-                            break;
+                            if (this.taskList[i].taskID == task.taskID)
+                            {
+                                ret = true;
+                                break;
+                            }
                         }
-                    }
-                    if (!ret)
-                    {
-                        this.taskList.Add(task);
+                        if (!ret)
+                        {
+                            this.taskList.Add(task);
+                        }
                     }
                 }
                 
