@@ -50,32 +50,44 @@ namespace SoltaRa.Views
             Stream fs = new FileStream(fullpath, FileMode.Create);
 
             byte[] nbytes = new byte[1024];
-            int nReadSize = stream.Read(nbytes, 0, nbytes.Length); //读取http返回的数据流
             int lastPercent = 0;
-            while (nReadSize > 0)
+            try
             {
-                if (isExit == true)
+                int nReadSize = stream.Read(nbytes, 0, nbytes.Length); //读取http返回的数据流
+                while (nReadSize > 0)
                 {
-                    Console.WriteLine("000000000");
-                    return;
+                    if (isExit == true)
+                    {
+                        Console.WriteLine("000000000");
+                        break;
+                    }
+
+                    fs.Write(nbytes, 0, nReadSize);    //将读到的文件流写入本地文件
+                    lStartPos += nReadSize;  //设置已下载长度
+                    nReadSize = stream.Read(nbytes, 0, nbytes.Length);    //读取下一个流
+
+                    //更行ui进度条
+                    lastPercent = (int)((float)lStartPos / (float)fileSize * 100.0);
+                    Dispatcher.Invoke(new UpdateUIDownloadDelegate(DownloadAction), new object[] { lastPercent });
                 }
-
-                fs.Write(nbytes, 0, nReadSize);    //将读到的文件流写入本地文件
-                lStartPos += nReadSize;  //设置已下载长度
-                nReadSize = stream.Read(nbytes, 0, nbytes.Length);    //读取下一个流
-
-                //更行ui进度条
-                lastPercent = (int)((float)lStartPos / (float)fileSize * 100.0);
-                Dispatcher.Invoke(new UpdateUIDownloadDelegate(DownloadAction), new object[] { lastPercent });
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("download http err: " + e.Message);
             }
 
             stream.Close();
             fs.Close();
+            response.Close();
 
             //下载完成
             if (lastPercent == 100)
             {
                 Dispatcher.Invoke(new UpdateUIDownloadFinshDelegate(DownloadFinshAction), new object[] { });
+            }
+            else
+            {
+                File.Delete(fullpath);   //取消或中断：删除未下载完的文件
             }
         }
 
