@@ -10,15 +10,15 @@ namespace SoltaRa.Class
     class HttpClient
     {
         public const string WEBSITE = "http://www.docservice.example";
-        public const string LOGIN_URL = "http://www.docservice.example/v1/login";
-        public const string WXAUTH_URL = "http://www.docservice.example/v1/wxauth";
-        public const string FEEDBACK_URL = "http://www.docservice.example/v1/feedback";
-        public const string REGISTER_URL = "http://www.docservice.example/v1/register";    //注册
-        public const string FORGOT_URL = "http://www.docservice.example/v1/forgot";   //忘记密码
-        public const string NOTIFY_REGISTER = "http://www.docservice.example/v1/smsnotify/register";    //短信提醒
-        public const string NOTIFY_FORGOT = "http://www.docservice.example/v1/smsnotify/forgot"; //短信发送
-        public const string UPGRADE_URL = "http://www.docservice.example/v1/upgrade_check";    //检查升级URL
-        public const string GETUSER_URL = "http://www.docservice.example/v1/user";  //获取用户状态
+        public const string LOGIN_URL = "https://www.docservice.example/v1/login";
+        public const string WXAUTH_URL = "https://www.docservice.example/v1/wxauth";
+        public const string FEEDBACK_URL = "https://www.docservice.example/v1/feedback";
+        public const string REGISTER_URL = "https://www.docservice.example/v1/register";    //注册
+        public const string FORGOT_URL = "https://www.docservice.example/v1/forgot";   //忘记密码
+        public const string NOTIFY_REGISTER = "https://www.docservice.example/v1/smsnotify/register";    //短信提醒
+        public const string NOTIFY_FORGOT = "https://www.docservice.example/v1/smsnotify/forgot"; //短信发送
+        public const string UPGRADE_URL = "https://www.docservice.example/v1/upgrade_check";    //检查升级URL
+        public const string GETUSER_URL = "https://www.docservice.example/v1/user";  //获取用户状态
         public const string ALIPAY_QUERY_ORDER = "http://www.docservice.example/alipay_query_order";     //支付状态查询
 
         public int Get(string url,out string message)
