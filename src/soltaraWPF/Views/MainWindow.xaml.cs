@@ -132,7 +132,7 @@ namespace SoltaRa
             HttpClient client = new HttpClient();
             string content = "{\"app_name\":\"" + APP_NAME + "\"}";
             string responseBody = "";
-            int retCode = client.Post("http://vendor.example/v1/upgrade_check", content, out responseBody);
+            int retCode = client.Post("https://vendor.example/v1/upgrade_check", content, out responseBody);
             Console.WriteLine("response: " + responseBody);
 
             if (retCode == 404)
