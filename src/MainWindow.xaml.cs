@@ -288,7 +288,7 @@ namespace SoltaRa
                 if (child != null && child is ChildType)
                     return child as ChildType;
                 ChildType childType = this.FindVisualChild<ChildType>(child);
-                if ((object)childType != null)
+                if (childType != null)
                     return childType;
             }
             return default(ChildType);

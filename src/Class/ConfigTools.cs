@@ -103,7 +103,7 @@ namespace SoltaRa.Class
             else
             {
                 //不存在，需新建
-                XmlElement xmlNewElement = (XmlElement)xmlDoc.CreateElement("add");
+                XmlElement xmlNewElement = xmlDoc.CreateElement("add");
                 xmlNewElement.SetAttribute("key", key);
                 xmlNewElement.SetAttribute("value", value);
                 xNode.AppendChild(xmlNewElement);

@@ -67,7 +67,7 @@ namespace SoltaRa.Views
                     nReadSize = stream.Read(nbytes, 0, nbytes.Length);    //读取下一个流
 
                     //更行ui进度条
-                    lastPercent = (int)((float)lStartPos / (float)fileSize * 100.0);
+                    lastPercent = (int)((float)lStartPos / fileSize * 100.0);
                     Dispatcher.Invoke(new UpdateUIDownloadDelegate(DownloadAction), new object[] { lastPercent });
                 }
             }
