@@ -156,26 +156,26 @@ namespace SoltaRa
                             int force = int.Parse(jsonObj["data"]["force_upgrade"].ToString());
 
                             string[] segs = app_version.Split('.');
-                            int version1 = int.Parse(segs[0]);
-                            int version2 = int.Parse(segs[1]);
-                            int version3 = int.Parse(segs[2]);
+                            int newMajor = int.Parse(segs[0]);
+                            int newMinor = int.Parse(segs[1]);
+                            int newPatch = int.Parse(segs[2]);
 
-                            string[] os = APP_VERSION.Split('.');
-                            int version4 = int.Parse(os[0]);
-                            int version5 = int.Parse(os[1]);
-                            int version6 = int.Parse(os[2]);
+                            string[] curSegs = APP_VERSION.Split('.');
+                            int curMajor = int.Parse(curSegs[0]);
+                            int curMinor = int.Parse(curSegs[1]);
+                            int curPatch = int.Parse(curSegs[2]);
 
-                            if (version1 > version4)
+                            if (newMajor > curMajor)
                             {
                                 UpgradeMessageBox(force, download_url);
                             }
-                            else if (version1 == version4)
+                            else if (newMajor == curMajor)
                             {
-                                if (version2 > version5)
+                                if (newMinor > curMinor)
                                     UpgradeMessageBox(force, download_url);
-                                else if (version2 == version5)
+                                else if (newMinor == curMinor)
                                 {
-                                    if (version3 > version6)
+                                    if (newPatch > curPatch)
                                         UpgradeMessageBox(force, download_url);
                                 }
                             }
