@@ -79,13 +79,13 @@ namespace SoltaRa.Class
 
             //发送数据
             var encoder = new UTF8Encoding();
-            byte[] bytee = encoder.GetBytes(data);
-            httpRequest.ContentLength = bytee.Length;
+            byte[] bytes = encoder.GetBytes(data);
+            httpRequest.ContentLength = bytes.Length;
 
             //发送请求，接收响应
             try
             {
-                httpRequest.GetRequestStream().Write(bytee, 0, bytee.Length);
+                httpRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
 
                 HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
                 Stream readStream = httpResponse.GetResponseStream();
