@@ -39,7 +39,7 @@ namespace SoltaRa.Class
             //更新UI转换中状态
             parent.CallBackUIConvertStart(fileInfo.seq);
 
-            //设置apase　license
+            //设置Aspose　license
             Stream lice = System.Reflection.Assembly.GetEntryAssembly().GetManifestResourceStream(@"SoltaRa.License.key.lic");
             License lic = new License();
             lic.SetLicense(lice);
